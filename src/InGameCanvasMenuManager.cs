@@ -226,6 +226,7 @@ public class InGameCanvasMenuManager : MonoBehaviour {
 			m.buttonClick();
 		if(player!=null)
 		{
+			player.m_Anim.SetBool("Aim", !player.m_Anim.GetBool("Aim"));
 		}
 	}
 	public void FireBegin()
