@@ -11,7 +11,7 @@ using Xunit;
 public sealed class Play : IDisposable
 {
 	readonly StringWriter output = new StringWriter();
-	readonly TextWriter console = Console.Out;
+	readonly TextWriter console = Console.Out, log = Console.Error;
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
 	/// <summary>Loads the scene and runs its first frame; keys are PlayerPrefs set before the launch.</summary>
@@ -26,6 +26,7 @@ public sealed class Play : IDisposable
 		Application.bundleIdentifier = "com.example.shooter";
 		Scenes.Register();
 		Console.SetOut(output);
+		Console.SetError(TextWriter.Null);
 		Engine.Load(scene);
 		Engine.Frame();
 	}
@@ -41,6 +42,7 @@ public sealed class Play : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Console.SetError(log);
 		File.Delete(prefs);
 		Assert.Empty(Engine.Errors);
 	}

@@ -17,24 +17,19 @@ namespace UnityEngine
 		public bool GetBool(string n) { return Get<bool>(n); }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
 		public float GetFloat(string n) { return Get<float>(n); }
-		public void SetInteger(string n, int v) { parameters[n] = v; }
-		public int GetInteger(string n) { return Get<int>(n); }
 		public void SetTrigger(string n) { parameters[n] = "trigger"; }
-		public void ResetTrigger(string n) { parameters.Remove(n); }
 		/// <summary>Host side: whether the trigger is set (no clip consumes it here).</summary>
 		public bool GetTrigger(string n) { return Get<string>(n) == "trigger"; }
 	}
 
 	public class AudioClip : Object
 	{
-		public AudioClip() { }
 		public AudioClip(string name) : base(name) { }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		public void Play() { if (clip != null) Console.WriteLine("sound: " + clip.name); }
 		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) Console.WriteLine("sound: " + oneShot.name); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
@@ -49,7 +44,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000;
 		public static Camera main { get { return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 
 		Vector3 Local(Vector3 screen, float depth)
@@ -61,12 +55,6 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.TransformDirection(Local(position, 1)));
-		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			var l = transform.InverseTransformPoint(position);
-			float h = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2), aspect = (float)Screen.width / Screen.height;
-			return new Vector3((l.x / (l.z * h * aspect) + 1) / 2 * Screen.width, (l.y / (l.z * h) + 1) / 2 * Screen.height, l.z);
 		}
 	}
 
@@ -100,16 +88,13 @@ namespace UnityEngine
 	{
 		public float speed = 3.5f;
 		public float stoppingDistance;
-		public bool isStopped;
 		Vector3 target;
 		bool hasPath;
-		public Vector3 destination { get { return target; } set { SetDestination(value); } }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0; } }
 		public bool SetDestination(Vector3 target) { this.target = target; hasPath = true; return true; }
 
 		internal void Move(float dt)
 		{
-			if (!hasPath || isStopped) return;
+			if (!hasPath) return;
 			var d = target - transform.position;
 			float dist = d.magnitude;
 			if (dist <= stoppingDistance) return;
@@ -147,13 +132,11 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public Texture() { }
 		public Texture(string name) : base(name) { }
 	}
 
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) : base(name) { }
 	}
 
@@ -204,7 +187,6 @@ namespace UnityEngine
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static int touchCount { get { return touchMap.Count; } }
 		public static Touch[] touches { get { return touchMap.Values.ToArray(); } }
-		public static Touch GetTouch(int index) { return touches[index]; }
 	}
 
 	/// <summary>Kept in a file, as a device keeps them between launches. UNITY_PLAYERPREFS names the file.</summary>
@@ -239,8 +221,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Data[key] = value; Save(); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
@@ -250,8 +230,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string companyName = "", bundleIdentifier = "", productName = "";
-		public static bool isEditor { get { return false; } }
+		public static string companyName = "", bundleIdentifier = "";
 		public static void Quit() { Console.WriteLine("quit"); }
 		public static void OpenURL(string url) { Console.WriteLine("url: " + url); }
 	}
@@ -260,7 +239,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { Console.Error.WriteLine("line: " + start + " -> " + end); }
 	}

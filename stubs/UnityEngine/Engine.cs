@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal static double t, real, fixedAccum;
 		public static float time { get { return (float)t; } }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup { get { return (float)real; } }
@@ -22,7 +21,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		class Invocation { public MonoBehaviour owner; public string method; public double time; public float repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public double time; }
 
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -97,7 +96,6 @@ namespace UnityEngine
 		{
 			const float frame = 1f / 60f;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = frame;
 			Time.real += frame;
 			Time.deltaTime = frame * Time.timeScale;
 			Time.t += Time.deltaTime;
@@ -304,7 +302,6 @@ namespace UnityEngine
 		{
 			var go = new GameObject(src.name, src.tf is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.active = src.active;
 			go.tf.localPosition = src.tf.localPosition;
 			go.tf.localRotation = src.tf.localRotation;
@@ -343,19 +340,18 @@ namespace UnityEngine
 		}
 
 		// Invoke
-		internal static void AddInvoke(MonoBehaviour b, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour b, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = b, method = method, time = Time.t + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = b, method = method, time = Time.t + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour b, string method) { invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour b, string method) { return invokes.Any(i => i.owner == b && i.method == method); }
 
 		static void RunInvokes()
 		{
 			foreach (var i in invokes.OrderBy(i => i.time).ToArray())
 			{
 				if (i.time > Time.t + 1e-6 || !invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				if (!i.owner.destroyed) Send(i.owner, i.method, null);
 			}
 		}
@@ -368,8 +364,6 @@ namespace UnityEngine
 			Step(c);
 			return c;
 		}
-
-		internal static void StopCoroutines(MonoBehaviour b, Coroutine c) { routines.RemoveAll(r => r.owner == b && (c == null || r == c)); }
 
 		static void Step(Coroutine c)
 		{
@@ -410,11 +404,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public static Scene GetActiveScene() { return Engine.activeScene; }
 		public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); return new AsyncOperation(); }
+		public static void LoadSceneAsync(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }
 	}
-}
-
-namespace UnityEngine
-{
-	public class AsyncOperation : YieldInstruction { }
 }

@@ -47,9 +47,7 @@ namespace UnityEngine
 		internal Transform tf;
 		internal bool active = true, prefab;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] components)
 		{
@@ -111,8 +109,6 @@ namespace UnityEngine
 			foreach (var child in g.tf.children.ToArray()) Collect(child.gameObject, list, inactive);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
@@ -142,7 +138,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
@@ -167,15 +162,10 @@ namespace UnityEngine
 		internal bool started, live;
 		internal Action update, fixedUpdate;
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

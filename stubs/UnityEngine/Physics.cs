@@ -31,15 +31,12 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -65,7 +62,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			foreach (var body in Engine.components.OfType<Rigidbody>().ToArray())
-				if (!body.destroyed && !body.go.prefab && body.go.activeInHierarchy && !body.isKinematic)
+				if (!body.destroyed && !body.go.prefab && body.go.activeInHierarchy)
 				{
 					if (body.useGravity) body.velocity += gravity * dt;
 					body.transform.position += body.velocity * dt;
@@ -114,7 +111,6 @@ namespace UnityEngine
 				if (c.isTrigger) continue;
 				c.Box(out var min, out var max);
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
-				int axis = 0;
 				for (int k = 0; k < 3; k++)
 				{
 					float o = k == 0 ? ray.origin.x : k == 1 ? ray.origin.y : ray.origin.z;
@@ -123,16 +119,13 @@ namespace UnityEngine
 					if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) { enter = float.PositiveInfinity; break; } continue; }
 					float t1 = (lo - o) / d, t2 = (hi - o) / d;
 					if (t1 > t2) { var s = t1; t1 = t2; t2 = s; }
-					if (t1 > enter) { enter = t1; axis = k; }
+					enter = Math.Max(enter, t1);
 					exit = Math.Min(exit, t2);
 				}
 				if (enter < 0 || enter > exit || enter > best) continue;
 				best = enter;
 				found = true;
-				var n = Vector3.zero;
-				float dir = axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z;
-				if (axis == 0) n.x = -Math.Sign(dir); else if (axis == 1) n.y = -Math.Sign(dir); else n.z = -Math.Sign(dir);
-				hitInfo = new RaycastHit { point = ray.GetPoint(enter), normal = n, distance = enter, collider = c };
+				hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = c };
 			}
 			return found;
 		}

@@ -38,14 +38,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : MonoBehaviour { }
-
 	public class PointerEventData
 	{
 		public int pointerId;
-		public Vector2 position;
-		public PointerEventData() { }
-		public PointerEventData(EventSystem eventSystem) { }
 	}
 
 	public interface IEventSystemHandler { }
