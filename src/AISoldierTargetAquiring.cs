@@ -29,6 +29,7 @@ public class AISoldierTargetAquiring : MonoBehaviour {
 		soldier.firing = player.Health > 0 && soldier.FiringLineOfSight(player.gameObject);
 		if (ToggleStandingPoints.Length > 0 && agent != null && Time.time >= nextToggle) {
 			nextToggle = Time.time + toggleInterval;
+			agent.updateRotation = false;
 			agent.SetDestination(ToggleStandingPoints[point].position);
 			point = (point + 1) % ToggleStandingPoints.Length;
 		}

@@ -16,6 +16,8 @@ public class BombPlanting : MonoBehaviour {
 		if (bombplanted && col.tag == "Vehicle") {
 			col.GetComponent<SeekSteer>().enabled = false;
 			col.GetComponent<NavMeshAgent>().enabled = false;
+			SoundManager sm = FindObjectOfType (typeof(SoundManager)) as SoundManager;
+			sm.PlayOneShot (sm.bombExplosion);
 		}
 	}
 }

@@ -230,6 +230,7 @@ public class WorldTests
 			p.Wait(64);
 			Assert.Equal("Kill all Enemies", Shown(p));
 			Assert.Equal(95, p["Convoy"].transform.position.z, 0);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: bombExplosion"));
 			KillAll(p);
 			Assert.Equal("Retrieve WarHeads", Shown(p));
 			Note(p, "Retrieve WarHeads");
@@ -321,11 +322,14 @@ public class WorldTests
 		using (var p = new Play(1))
 		{
 			Go(p, 60, 80);
-			p.Wait(6);
+			p.Wait(10.5f);
 			var e = p["Enemy2"].transform;
+			var s = p.Get<SoldierBehaviour>("Enemy2");
 			Assert.Equal(180, e.eulerAngles.y, 1);
-			Assert.True(p.Get<SoldierBehaviour>("Player").Health < 100);
 			Assert.True(e.position.z > 161);
+			// it faces the player also while it walks away from it: every shot hits
+			Assert.Equal(s.TotalShotsFired, s.OnTargetShots);
+			Assert.Equal(100 - 3 * s.TotalShotsFired, p.Get<SoldierBehaviour>("Player").Health);
 		}
 	}
 

@@ -88,6 +88,7 @@ namespace UnityEngine
 	{
 		public float speed = 3.5f;
 		public float stoppingDistance;
+		public bool updateRotation = true;
 		Vector3 target;
 		bool hasPath;
 		public bool SetDestination(Vector3 target) { this.target = target; hasPath = true; return true; }
@@ -99,7 +100,7 @@ namespace UnityEngine
 			float dist = d.magnitude;
 			if (dist <= stoppingDistance) return;
 			transform.position += d / dist * Mathf.Min(speed * dt, dist - stoppingDistance);
-			if (d.x != 0 || d.z != 0) transform.rotation = Quaternion.LookRotation(new Vector3(d.x, 0, d.z));
+			if (updateRotation && (d.x != 0 || d.z != 0)) transform.rotation = Quaternion.LookRotation(new Vector3(d.x, 0, d.z));
 		}
 	}
 
