@@ -202,10 +202,9 @@ public static class Scenes
 		go.transform.rotation = Quaternion.Euler(0, yaw, 0);
 		Box(go, V(1, 2, 1));
 		Box(Obj("Head", go.transform, V(0, 1.25f, 0)), V(0.5f, 0.5f, 0.5f));
-		var anim = go.AddComponent<Animator>();
+		go.AddComponent<Animator>();
 		var audio = go.AddComponent<AudioSource>();
 		var s = go.AddComponent<SoldierBehaviour>();
-		s.m_Anim = anim;
 		var w = go.AddComponent<WeaponsPlayer>();
 		w.source = audio;
 		w.DamageMultiplier = multipliers;
@@ -229,7 +228,7 @@ public static class Scenes
 		var w = s.GetComponent<WeaponsPlayer>();
 		w.soundManager = sound;
 		w.SingleGunShot = sound.ak47GunShot;
-		s.gameObject.AddComponent<AISoldierTargetAquiring>().toggleInterval = 5;
+		s.gameObject.AddComponent<AISoldierTargetAquiring>();
 		var d = s.gameObject.AddComponent<EnemyDetectionScript>();
 		d.RangeOfDetection = 100;
 		s.gameObject.AddComponent<makeMapObject>().image = icon;
@@ -266,10 +265,6 @@ public static class Scenes
 		player.GetComponent<BoxCollider>().center = V(0, 0.25f, 0);
 		player.gameObject.AddComponent<Rigidbody>().useGravity = false;
 		player.bulletDamage = 25;
-		player.fireInterval = 0.15f;
-		player.cameraOffset = V(0, 3, -7);
-		player.insideCameraOffset = V(0, 2, -3);
-		player.grenadeFlightTime = 1;
 		var grenade = Obj("Grenade");
 		grenade.AddComponent<Rigidbody>();
 		Box(grenade, V(0.3f, 0.3f, 0.3f));
@@ -432,7 +427,6 @@ public static class Scenes
 		var steer = convoy.AddComponent<SeekSteer>();
 		steer.Ways = ways.transform;
 		steer.speed = 1.5f;
-		steer.Range = 5;
 		steer.driving = true;
 		var gate = Obj("Gate", null, V(-200, 1, 300));
 		gate.AddComponent<Animator>();

@@ -31,16 +31,21 @@ public class MiniMapController : MonoBehaviour {
 
 	public static void RegisterMapObject (GameObject owner, Image image) {
 		MiniMapController map = Map();
-		map.mapObjects.Add(new MapObject { owner = owner, icon = Instantiate(image, map.transform) });
+		MapObject m = new MapObject();
+		m.owner = owner;
+		m.icon = Instantiate(image, map.transform);
+		map.mapObjects.Add(m);
 	}
 
 	public static void RemoveMapObject (GameObject owner) {
 		MiniMapController map = Map();
 		if (map == null)
 			return;
-		foreach (MapObject m in map.mapObjects.FindAll(o => o.owner == owner)) {
-			Destroy(m.icon.gameObject);
-			map.mapObjects.Remove(m);
+		for (int i = map.mapObjects.Count - 1; i >= 0; i--) {
+			if (map.mapObjects[i].owner == owner) {
+				Destroy(map.mapObjects[i].icon.gameObject);
+				map.mapObjects.RemoveAt(i);
+			}
 		}
 	}
 }

@@ -204,6 +204,12 @@ public class LevelTests
 			Assert.Contains("sound: GameOverSound", p.Output);
 			Assert.Equal(100, PlayerPrefs.GetInt("XPLevel"));
 			Assert.Equal(70, PlayerPrefs.GetInt("Coins"));
+			Input.PressKey(KeyCode.I);
+			p.Wait(2);
+			Assert.Equal("100 XP", p.Text("TotalXP"));
+			Assert.Equal("", p.Text("Coins"));
+			Assert.True(p.Get<Animator>("accuracyXpXPMultiplier").GetTrigger("on"));
+			Assert.False(p.Get<Animator>("accuracyXpDollarMultiplier").GetTrigger("on"));
 		}
 	}
 
@@ -279,41 +285,6 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void TallyCountsNoCoinsOnGameOver()
-	{
-		using (var p = new Play(1))
-		{
-			Fire(p, 0.1f);
-			p.Get<SoldierBehaviour>("Player").Health = 0;
-			p.Wait(0.05f);
-			p.Call("Canvas", "OnLevelClearGameOverMenu");
-			Input.PressKey(KeyCode.I);
-			p.Wait(2);
-			Assert.Equal("100 XP", p.Text("TotalXP"));
-			Assert.Equal("", p.Text("Coins"));
-			Assert.True(p.Get<Animator>("accuracyXpXPMultiplier").GetTrigger("on"));
-			Assert.False(p.Get<Animator>("accuracyXpDollarMultiplier").GetTrigger("on"));
-		}
-	}
-
-	[Fact]
-	public void RewardedVideoRevivesTheDeadPlayer()
-	{
-		using (var p = new Play(1))
-		{
-			p.Get<SoldierBehaviour>("Player").Health = 0;
-			p.Wait(0.05f);
-			Assert.True(p["RewardButton"].activeSelf);
-			p.Call("Objectives", "watchRewardVideo");
-			p.Wait(0.05f);
-			Assert.Equal(40, Hp(p, "Player"));
-			Assert.Contains("ad: shown rewardedVideo", p.Output);
-			Assert.True(p["hud"].activeSelf);
-			Assert.False(p["levelClearPopUp"].activeSelf);
-		}
-	}
-
-	[Fact]
 	public void SecondReviveHidesTheButtonAndThereIsNoThird()
 	{
 		using (var p = new Play(1))
@@ -326,7 +297,10 @@ public class LevelTests
 				p.Call("Objectives", "watchRewardVideo");
 				p.Wait(0.05f);
 				Assert.Equal(40, Hp(p, "Player"));
+				Assert.True(p["hud"].activeSelf);
+				Assert.False(p["levelClearPopUp"].activeSelf);
 			}
+			Assert.Contains("ad: shown rewardedVideo", p.Output);
 			Assert.False(p["RewardButton"].activeSelf);
 			p.Get<SoldierBehaviour>("Player").Health = 0;
 			p.Wait(0.05f);

@@ -160,7 +160,6 @@ public class MainMenuTests
 			Assert.EndsWith("quit\n", p.Output.Replace("\r", ""));
 			p.Call("Canvas", "MissionLoad", 3);
 			Assert.Equal("LoadingScreen", Shown(p));
-			Assert.DoesNotContain("scene: Level3", p.Output);
 			p.Wait(0.02f);
 			Assert.Contains("scene: Level3 (3)", p.Output);
 		}

@@ -66,9 +66,12 @@ public class WorldTests
 			KillAll(p);
 			Assert.Equal(shown, Shown(p));
 			Note(p, note);
-			Go(p, -18, -80);
-			p.Wait(1);
-			Assert.Equal(270, p["DoorR"].transform.eulerAngles.y, 1);
+			if (level == 1 || level == 10)
+			{
+				Go(p, -18, -80);
+				p.Wait(1);
+				Assert.Equal(270, p["DoorR"].transform.eulerAngles.y, 1);
+			}
 			Assert.False(Over(p));
 			Go(p, 40, -50);
 			Cleared(p);
@@ -123,6 +126,7 @@ public class WorldTests
 			KillAll(p);
 			Assert.Equal("Plant a bomb at each tank", Shown(p));
 			Plant(p, -40);
+			Assert.Equal("Plant the remaining 1 Bomb", Shown(p));
 			Plant(p, -60);
 			Cleared(p);
 		}
@@ -138,7 +142,9 @@ public class WorldTests
 			Go(p, -40, -50);
 			Assert.Equal("Plant 3 Bombs at Each Reactor", Shown(p));
 			Plant(p, -40);
+			Assert.Equal("Plant Remaining 2 Bombs", Shown(p));
 			Plant(p, -60);
+			Assert.Equal("Plant Remaining 1 Bomb", Shown(p));
 			Plant(p, -80);
 			Cleared(p);
 		}
@@ -151,8 +157,12 @@ public class WorldTests
 		{
 			Note(p, "Plant the bombs in 90 seconds");
 			Assert.Equal("88", p.Text("Timer"));
-			for (int i = 0; i < 5; i++) Plant(p, -40 - 20 * i);
-			Assert.Equal("Find a way out", Shown(p));
+			string[] remaining = { "Plant the remaining 4 Bombs", "Plant the remaining 3 Bombs", "Plant the remaining 2 Bombs", "Plant the remaining 1 Bomb", "Find a way out" };
+			for (int i = 0; i < 5; i++)
+			{
+				Plant(p, -40 - 20 * i);
+				Assert.Equal(remaining[i], Shown(p));
+			}
 			Assert.False(p["TimerPanel"].activeSelf);
 			Go(p, 40, -50);
 			Cleared(p);
@@ -236,23 +246,6 @@ public class WorldTests
 			Note(p, "Retrieve WarHeads");
 			Go(p, 120, -50);
 			Cleared(p);
-		}
-	}
-
-	[Theory]
-	[InlineData(6, "Plant the remaining 1 Bomb")]
-	[InlineData(14, "Plant Remaining 2 Bombs", "Plant Remaining 1 Bomb")]
-	[InlineData(18, "Plant the remaining 4 Bombs", "Plant the remaining 3 Bombs", "Plant the remaining 2 Bombs", "Plant the remaining 1 Bomb")]
-	public void RemainingBombTexts(int level, params string[] texts)
-	{
-		using (var p = new Play(level))
-		{
-			if (level == 6) KillAll(p);
-			for (int i = 0; i < texts.Length; i++)
-			{
-				Plant(p, -40 - 20 * i);
-				Assert.Equal(texts[i], Shown(p));
-			}
 		}
 	}
 

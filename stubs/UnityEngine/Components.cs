@@ -32,7 +32,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public void Play() { if (clip != null) Console.WriteLine("sound: " + clip.name); }
 		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) Console.WriteLine("sound: " + oneShot.name); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
 	}
 
 	public static class AudioListener

@@ -76,7 +76,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindAny(string name) { return objects.FirstOrDefault(g => !g.destroyed && !g.prefab && g.name == name); }
-		public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(g => !g.destroyed && !g.prefab).ToArray(); } }
 		internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.prefab && g.activeInHierarchy); }
 
 		/// <summary>Takes go and its children out of the scene as an asset: not found, not updated, only cloned.</summary>
@@ -192,11 +191,7 @@ namespace UnityEngine
 				var p = ps[0].ParameterType;
 				args = new[] { arg != null && !p.IsInstanceOfType(arg) && arg is IConvertible ? Convert.ChangeType(arg, p) : arg };
 			}
-			try
-			{
-				var r = m.Invoke(b, args);
-				if (r is IEnumerator e) b.StartCoroutine(e);
-			}
+			try { m.Invoke(b, args); }
 			catch (Exception e) { Report(e); }
 			return true;
 		}
@@ -305,7 +300,6 @@ namespace UnityEngine
 			go.active = src.active;
 			go.tf.localPosition = src.tf.localPosition;
 			go.tf.localRotation = src.tf.localRotation;
-			go.tf.localScale = src.tf.localScale;
 			map[src] = go;
 			map[src.tf] = go.tf;
 			foreach (var c in src.components)
@@ -344,7 +338,7 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = b, method = method, time = Time.t + time });
 		}
-		internal static void CancelInvoke(MonoBehaviour b, string method) { invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method)); }
+		internal static void CancelInvoke(MonoBehaviour b, string method) { invokes.RemoveAll(i => i.owner == b && i.method == method); }
 
 		static void RunInvokes()
 		{

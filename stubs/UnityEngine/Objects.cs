@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Object(string name) { m_Name = name; }
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public override string ToString() { return name; }
 
 		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
@@ -25,9 +24,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation, null); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, null, null, parent); }
 		public static void Destroy(Object obj, float t = 0) { Engine.Destroy(obj, t); }
@@ -38,7 +34,6 @@ namespace UnityEngine
 					if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public sealed class GameObject : Object
@@ -55,8 +50,6 @@ namespace UnityEngine
 			tf = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
 			Attach(tf);
 			Engine.Register(this);
-			foreach (var t in components)
-				if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -130,15 +123,12 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.tf; } }
-		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public override string name { get { return go.name; } }
+		public string tag { get { return go.tag; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -163,7 +153,6 @@ namespace UnityEngine
 		internal Action update, fixedUpdate;
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 	}
@@ -186,11 +175,9 @@ namespace UnityEngine
 		internal double resumeTime;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : PropertyAttribute
+	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }

@@ -36,7 +36,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public static class Physics
@@ -125,7 +124,7 @@ namespace UnityEngine
 				if (enter < 0 || enter > exit || enter > best) continue;
 				best = enter;
 				found = true;
-				hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = c };
+				hitInfo = new RaycastHit { point = ray.GetPoint(enter), collider = c };
 			}
 			return found;
 		}

@@ -19,23 +19,23 @@ namespace UnityEngine.Advertisements
 		public static bool isInitialized { get; private set; }
 		internal static void Reset() { isInitialized = false; }
 
-		public static void Initialize(string gameId, bool testMode = false)
+		public static void Initialize(string gameId)
 		{
 			isInitialized = true;
 			Console.WriteLine("ad: initialized " + gameId);
 		}
-		public static bool IsReady(string placementId = null) { return isInitialized; }
-		public static void Show(string placementId = null, ShowOptions showOptions = null)
+		public static bool IsReady(string placementId) { return isInitialized; }
+		public static void Show(string placementId, ShowOptions showOptions = null)
 		{
 			if (!isInitialized) { if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Failed); return; }
-			Console.WriteLine("ad: shown " + (placementId ?? "video"));
+			Console.WriteLine("ad: shown " + placementId);
 			if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Finished);
 		}
 
 		public static class Banner
 		{
-			public static void Show(string placementId = null) { Console.WriteLine("ad: banner shown"); }
-			public static void Hide(bool destroy = false) { Console.WriteLine(destroy ? "ad: banner destroyed" : "ad: banner hidden"); }
+			public static void Show(string placementId) { Console.WriteLine("ad: banner shown"); }
+			public static void Hide(bool destroy) { Console.WriteLine("ad: banner destroyed"); }
 		}
 	}
 }
@@ -43,19 +43,18 @@ namespace UnityEngine.Advertisements
 namespace UnityEngine
 {
 	/// <summary>The Android device: Intent, UnityPlayer.currentActivity and startActivity, as the share button uses them.</summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
 		readonly Dictionary<string, object> fields = new Dictionary<string, object>();
 		readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
 		public T GetStatic<T>(string fieldName) { return (T)Static(fieldName); }
 		public T CallStatic<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
-		public void Dispose() { }
 
 		object Static(string field)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity itself): Transform and RectTransform, a parent/child hierarchy with
-// world and local position and rotation (scale is kept but not applied).
+// world and local position and rotation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,9 +11,8 @@ namespace UnityEngine
 		Transform m_Parent;
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
+		public Transform parent { get { return m_Parent; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string n) { return children.Find(c => c.name == n); }
@@ -40,7 +39,7 @@ namespace UnityEngine
 			get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
 			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
@@ -48,7 +47,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition)
 		{
 			var d = worldPosition - position;
