@@ -33,10 +33,7 @@ namespace UnityEngine
 		public bool useGravity = true;
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-	}
+	public class Collision { }
 
 	public static class Physics
 	{
@@ -80,7 +77,7 @@ namespace UnityEngine
 					now.Add(pair);
 					bool stay = touching.Contains(pair);
 					if (trigger) Message(a, b, stay ? "OnTriggerStay" : "OnTriggerEnter", c => c);
-					else if (!stay) Message(a, b, "OnCollisionEnter", c => new Collision { collider = c });
+					else if (!stay) Message(a, b, "OnCollisionEnter", c => new Collision());
 				}
 			foreach (var pair in touching)
 				if (!now.Contains(pair) && cols.Contains(pair.Item1) && cols.Contains(pair.Item2) && (pair.Item1.isTrigger || pair.Item2.isTrigger))
