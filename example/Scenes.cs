@@ -222,12 +222,11 @@ public static class Scenes
 	static EnemyDetectionScript Enemy(string name, Vector3 p, Image icon, bool active = true)
 	{
 		// facing the start
-		var s = Soldier(name, "Enemy", p, Mathf.Atan2(-p.x, -p.z) * Mathf.Rad2Deg, new[] { name + "Gun" }, new[] { 1f }, active);
+		var s = Soldier(name, "Enemy", p, Mathf.Atan2(-p.x, -p.z) * Mathf.Rad2Deg, new[] { "Ak-47" }, new[] { 1f }, active);
 		s.bulletDamage = 3;
 		s.fireInterval = 0.6f;
 		var w = s.GetComponent<WeaponsPlayer>();
 		w.soundManager = sound;
-		w.SingleGunShot = sound.ak47GunShot;
 		s.gameObject.AddComponent<AISoldierTargetAquiring>();
 		var d = s.gameObject.AddComponent<EnemyDetectionScript>();
 		d.RangeOfDetection = 100;

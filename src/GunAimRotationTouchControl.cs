@@ -53,8 +53,9 @@ public class GunAimRotationTouchControl : MonoBehaviour, IPointerDownHandler, IP
 	}
 	Vector2 myTouchVal(){
 		Vector2 ans = Vector2.zero;
-		if (touchId != -1 && Input.touchCount>0) {
-			Touch touch = Input.touches[touchId];
+		foreach (Touch touch in Input.touches) {
+			if (touch.fingerId != touchId)
+				continue;
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary) {
 				startPos = touch.position;
 				currPos = startPos;

@@ -82,7 +82,7 @@ public class Level12Objectives : MonoBehaviour
     public void getText()
     {
         m.buttonClick();
-        objText.text = objsDescription[obj];
+        objText.text = objsDescription[Mathf.Min(obj, objsDescription.Length - 1)];
         objText.gameObject.SetActive(true);
         Invoke("hideText", 2);
     }

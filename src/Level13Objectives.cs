@@ -63,7 +63,7 @@ public class Level13Objectives : MonoBehaviour
     public void getText()
     {
         m.buttonClick();
-        objText.text = objsDescription[obj];
+        objText.text = objsDescription[Mathf.Min(obj, objsDescription.Length - 1)];
         objText.gameObject.SetActive(true);
         Invoke("hideText", 2);
     }

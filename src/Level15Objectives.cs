@@ -77,7 +77,7 @@ public class Level15Objectives : MonoBehaviour
     public void getText()
     {
         m.buttonClick();
-        objText.text = objsDescription[obj];
+        objText.text = objsDescription[Mathf.Min(obj, objsDescription.Length - 1)];
         objText.gameObject.SetActive(true);
         Invoke("hideText", 2);
     }

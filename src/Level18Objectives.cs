@@ -96,7 +96,7 @@ public class Level18Objectives : MonoBehaviour
         {
             area.gameObject.SetActive(true);
             timer.gameObject.transform.parent.gameObject.SetActive(false);
-            if (area.areaReached)
+            if (area.areaReached && obj != 2)
             {
                 changed = true;
                 obj = 2;
@@ -137,7 +137,7 @@ public class Level18Objectives : MonoBehaviour
     public void getText()
     {
         m.buttonClick();
-        if (!objective1)
+        if (!(objective1 || objective2 || objective3 || objective4 || objective5))
         {
             objText.text = objsDescription[obj];
         }

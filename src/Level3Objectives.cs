@@ -79,7 +79,7 @@ public class Level3Objectives : MonoBehaviour
     public void getText()
     {
         m.buttonClick();
-        objText.text = objsDescription[obj];
+        objText.text = objsDescription[Mathf.Min(obj, objsDescription.Length - 1)];
         objText.gameObject.SetActive(true);
         Invoke("hideText", 2);
     }

@@ -71,7 +71,7 @@ public class Level4Objectives : MonoBehaviour {
 
 		m.buttonClick ();
 
-		objText.text = objsDescription [obj];
+		objText.text = objsDescription [Mathf.Min (obj, objsDescription.Length - 1)];
 		objText.gameObject.SetActive (true);
 		Invoke ("hideText", 2);
 	}

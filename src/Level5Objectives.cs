@@ -69,7 +69,7 @@ public class Level5Objectives : MonoBehaviour {
 
 		m.buttonClick ();
 
-		objText.text = objsDescription [obj];
+		objText.text = objsDescription [Mathf.Min (obj, objsDescription.Length - 1)];
 		objText.gameObject.SetActive (true);
 		Invoke ("hideText", 2);
 	}

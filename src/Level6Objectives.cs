@@ -115,7 +115,7 @@ public class Level6Objectives : MonoBehaviour {
 
 		m.buttonClick ();
 
-		objText.text = objsDescription [obj];
+		objText.text = objective1 ? objDisplay.text : objsDescription [obj];
 		objText.gameObject.SetActive (true);
 		Invoke ("hideText", 2);
 	}

@@ -95,7 +95,7 @@ public class Level8Objectives : MonoBehaviour {
 
 		m.buttonClick ();
 
-		objText.text = objsDescription [obj];
+		objText.text = objsDescription [Mathf.Min (obj, objsDescription.Length - 1)];
 		objText.gameObject.SetActive (true);
 		Invoke ("hideText", 2);
 	}

@@ -40,9 +40,7 @@ public class Level9Objectives : MonoBehaviour {
 
 		}
 
-		// This check does not depend on the enemy check above. If both succeed in one frame, obj
-		// ends at 2 and a single prompt sets levelClear.
-		if (!objective2) {
+		else if (!objective2) {
 			
 			if(area.areaReached){
 				objective2 = true;
@@ -83,7 +81,7 @@ public class Level9Objectives : MonoBehaviour {
 
 		m.buttonClick ();
 
-		objText.text = objsDescription [obj];
+		objText.text = objsDescription [Mathf.Min (obj, objsDescription.Length - 1)];
 		objText.gameObject.SetActive (true);
 		Invoke ("hideText", 2);
 	}

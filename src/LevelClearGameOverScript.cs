@@ -109,8 +109,8 @@ public class LevelClearGameOverScript : MonoBehaviour {
 		StartCoroutine (incrementDisplayafterSeconds (time , maxAmount,nextValue, xp,total));
 	}
 	/// <summary>
-	/// Counts up in steps of 3. For example, a total of 10 shows 0, 3, 6, 9 and stops because 12
-	/// &gt; 10. x is the XP read in Start, before this level's gain was saved, so the bar moves up
+	/// Counts up in steps of 3 and ends on the total. For example, a total of 10 shows 0, 3, 6, 9
+	/// and 10. x is the XP read in Start, before this level's gain was saved, so the bar moves up
 	/// from the old total.
 	/// </summary>
 	public IEnumerator incrementValueText(float time,int value,Text xp,int total)
@@ -130,7 +130,7 @@ public class LevelClearGameOverScript : MonoBehaviour {
 		yield return StartCoroutine(waitForRealSeconds(Time.deltaTime/15));
 		xp.text = ""+value + " XP" ;
 
-		int nextValue = value + 3;
+		int nextValue = value == total ? total + 3 : Mathf.Min (value + 3, total);
 		// Once skipped, the counter jumps straight to the total and the next step ends the stage.
 		if (end) {
 			xp.text = "" + total + " XP";

@@ -16,7 +16,7 @@ public class MainGateBehavior : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider coll){
-		if (anim != null) {
+		if (anim != null && enabled) {
 			if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Vehicle") {
 				anim.SetFloat ("Animation1", value);
 				this.enabled = false;

@@ -322,13 +322,17 @@ public class MainMenuCanvasManager : MonoBehaviour {
 	}
 	public void MoreButton()
 	{
-		m.buttonClick ();
+		if (m != null) {
+			m.buttonClick ();
+		}
 		// Opens the store search for apps under this application's company name.
 		Application.OpenURL ("market://search?q=pub:" + Application.companyName);
 	}
 	public void share()
 	{
-		m.buttonClick ();
+		if (m != null) {
+			m.buttonClick ();
+		}
 		string subject = "Share App";
 		string body = "https://play.google.com/store/apps/details?id=" + Application.bundleIdentifier;
 
@@ -347,7 +351,9 @@ public class MainMenuCanvasManager : MonoBehaviour {
 	}
 	public void RateUs()
 	{
-		m.buttonClick ();
+		if (m != null) {
+			m.buttonClick ();
+		}
 		RateUsPanel.SetActive (false);
 		// Clearing notRated stops further prompts. Later leaves it set, so the prompt returns on
 		// the next fourth launch.
@@ -356,7 +362,9 @@ public class MainMenuCanvasManager : MonoBehaviour {
 		Application.OpenURL ("market://details?id=" + Application.bundleIdentifier);
 	}
 	public void Later() {
-		m.buttonClick ();
+		if (m != null) {
+			m.buttonClick ();
+		}
 		RateUsPanel.SetActive (false);
 	}
 }

@@ -60,6 +60,6 @@ public class SoundManager : MonoBehaviour {
 
 	public void buttonClick()
 	{
-		source.PlayOneShot (xpLevel);
+		source.PlayOneShot (ButtonClickSound);
 	}
 }

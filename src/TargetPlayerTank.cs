@@ -48,7 +48,6 @@ public class TargetPlayerTank : MonoBehaviour {
 
             if (dist < 180f && (!onceFire) && t.LineOfSight(transform))
             {
-                pdead = true;
                 TankFiringScript script = gameObject.GetComponent<TankFiringScript>();
                 script.target = target.gameObject;
                 script.Fire = true;
@@ -56,6 +55,7 @@ public class TargetPlayerTank : MonoBehaviour {
                 // Firing stops for good once the player's health reaches zero.
                 if (bh.Health <=0)
                 {
+                    pdead = true;
                     onceFire = true;
                     script.Fire = false;
                 }

@@ -53,10 +53,11 @@ public class TouchHandler : MonoBehaviour, IPointerUpHandler,IPointerDownHandler
         Vector2 val = Vector2.zero;
         if (touchId != -1)
         {
-            if (Input.touchCount > 0)
+            foreach (Touch touch in Input.touches)
             {
-                // The pointerId from OnPointerDown is used as the index into Input.touches.
-                Touch touch = Input.touches[touchId];
+                // The pointerId from OnPointerDown is the fingerId of the touch that is read.
+                if (touch.fingerId != touchId)
+                    continue;
                 if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary)
                 {
                     startPos = touch.position;

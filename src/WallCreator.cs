@@ -27,7 +27,7 @@ public class WallCreator : MonoBehaviour {
 		// Recovers the attach point when it is lost, from the last child or by seeding an empty
 		// wall with a counter-clockwise corner.
 		if (nextPieceLocation == null || transform.gameObject.GetComponentsInChildren<Transform>().Length < 1) {
-			if(transform.childCount > 1){
+			if(transform.childCount > 0){
 			// Every piece prefab must hold its next attach point as child 0.
 			nextPieceLocation = transform.GetChild(transform.childCount-1).GetChild(0);
 			}

@@ -43,10 +43,8 @@ public class WeaponsPlayer : MonoBehaviour {
         if (soundManager == null)
         {
             soundManager = FindObjectOfType(typeof(SoundManager)) as SoundManager;
-
-            // The shot clip is looked up only when soundManager was not assigned in the inspector.
-            SingleGunShot = GunAudioClip();
         }
+        SingleGunShot = GunAudioClip();
         if(user == null)
         {
             user = GetComponent<SoldierBehaviour>();
@@ -71,8 +69,12 @@ public class WeaponsPlayer : MonoBehaviour {
         if (changed)
         {
             changed = false;
-            // Applies the gun at GunSelected and then advances, wrapping to 0; with four guns and
-            // a start of 3, presses show guns 3, 0, 1, 2.
+            // Advances GunSelected, wrapping to 0, and applies that gun; with four guns and a
+            // start of 3, presses show guns 0, 1, 2, 3.
+            GunSelected++;
+
+            if (GunSelected >= Guns.Length)
+                GunSelected = 0;
             user.bulletInstantiatePosition = RifleBulletFiringPositions[GunSelected].transform;
             user.damageMultiplier = DamageMultiplier[GunSelected];
             CurrentGun = Guns[GunSelected];
@@ -92,10 +94,6 @@ public class WeaponsPlayer : MonoBehaviour {
                     }
                   
             }
-            GunSelected++;
-
-            if (GunSelected >= Guns.Length)
-                GunSelected = 0;
         }
     }
 

@@ -7,9 +7,8 @@ public class makeMapObject : MonoBehaviour {
     // Use this for initialization
 
         
-	void Start () {
-        // Registers only in Start but is removed on every disable, so re-enabling does not
-        // register it again.
+	void OnEnable () {
+        // Registers on every enable, as it is removed on every disable.
         MiniMapController.RegisterMapObject(gameObject, image);
 	}
 	

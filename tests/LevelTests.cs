@@ -272,6 +272,19 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void TallyEndsOnATotalXpThatIsNoStepOfThree()
+	{
+		using (var p = new Play(4))
+		{
+			Fire(p, 1);
+			p.Move("Player", 40, 1, -50);
+			p.Wait(12);
+			Assert.Equal("76 XP", p.Text("TotalXP"));
+			Assert.Equal(76, p.Get<Slider>("XPSlider").value);
+		}
+	}
+
+	[Fact]
 	public void TallySkipsOnAnyKeyAndNeverLowersLevelsUnlocked()
 	{
 		using (var p = Cleared(("LevelsUnlocked", 10)))
@@ -408,8 +421,8 @@ public class LevelTests
 		{
 			Assert.Equal(3, PlayerPrefs.GetInt("GunSelected"));
 			var order = new System.Collections.Generic.List<string> { Gun(p) };
-			for (int i = 0; i < 4; i++) { Input.PressKey(KeyCode.I); p.Wait(0.05f); order.Add(Gun(p)); }
-			Assert.Equal(new[] { "UMP-45", "UMP-45", "AK-74u", "Ak-47", "M4A1 Sopmod" }, order);
+			for (int i = 0; i < 3; i++) { Input.PressKey(KeyCode.I); p.Wait(0.05f); order.Add(Gun(p)); }
+			Assert.Equal(new[] { "UMP-45", "AK-74u", "Ak-47", "M4A1 Sopmod" }, order);
 			p["UMP-45"].name = "UMP 45";
 			Input.PressKey(KeyCode.I);
 			p.Wait(0.05f);

@@ -39,13 +39,13 @@ public class WorldTests
 		Assert.False(p["ObjectiveNote"].activeSelf);
 	}
 
-	static void Drag(Play p, string pad, float dx, float dy)
+	static void Drag(Play p, string pad, float dx, float dy, int finger = 0)
 	{
-		var d = new PointerEventData { pointerId = 0 };
+		var d = new PointerEventData { pointerId = finger };
 		foreach (var h in p[pad].GetComponents<IPointerDownHandler>()) h.OnPointerDown(d);
 		foreach (var (phase, x, y) in new[] { (TouchPhase.Began, 640f, 360f), (TouchPhase.Moved, 640 + dx, 360 + dy), (TouchPhase.Ended, 640 + dx, 360 + dy) })
 		{
-			Input.SetTouch(0, phase, new Vector2(x, y));
+			Input.SetTouch(finger, phase, new Vector2(x, y));
 			p.Wait(0.05f);
 		}
 		foreach (var h in p[pad].GetComponents<IPointerUpHandler>()) h.OnPointerUp(d);
@@ -74,6 +74,18 @@ public class WorldTests
 			}
 			Assert.False(Over(p));
 			Go(p, 40, -50);
+			Cleared(p);
+		}
+	}
+
+	[Fact]
+	public void Level9GateCountsOnlyAfterTheKills()
+	{
+		using (var p = new Play(9))
+		{
+			Go(p, 40, -50);
+			Assert.False(Over(p));
+			KillAll(p);
 			Cleared(p);
 		}
 	}
@@ -125,6 +137,7 @@ public class WorldTests
 			Assert.False(p["Bomb1"].activeSelf);
 			KillAll(p);
 			Assert.Equal("Plant a bomb at each tank", Shown(p));
+			Note(p, "Plant a bomb at each tank");
 			Plant(p, -40);
 			Assert.Equal("Plant the remaining 1 Bomb", Shown(p));
 			Plant(p, -60);
@@ -166,6 +179,8 @@ public class WorldTests
 			Assert.False(p["TimerPanel"].activeSelf);
 			Go(p, 40, -50);
 			Cleared(p);
+			// the note's click, then one prompt's a bomb and one for the way out
+			Assert.Equal(7, System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: ButtonClickSound").Count);
 		}
 	}
 
@@ -323,6 +338,7 @@ public class WorldTests
 			// it faces the player also while it walks away from it: every shot hits
 			Assert.Equal(s.TotalShotsFired, s.OnTargetShots);
 			Assert.Equal(100 - 3 * s.TotalShotsFired, p.Get<SoldierBehaviour>("Player").Health);
+			Assert.Contains("sound: ak47GunShot", p.Output);
 		}
 	}
 
@@ -352,7 +368,11 @@ public class WorldTests
 			p.Wait(10);
 			Near(new Vector3(-200, 2, 15), p["Convoy"].transform.position);
 			Assert.Equal(0, p.Get<Animator>("Gate").GetFloat("Animation1"));
+			p.Get<MainGateBehavior>("GateR").value = 2;
 			Go(p, -202, 300);
+			Assert.Equal(1, p.Get<Animator>("Gate").GetFloat("Animation1"));
+			// the other side's trigger is spent with the first
+			Go(p, -196, 300);
 			Assert.Equal(1, p.Get<Animator>("Gate").GetFloat("Animation1"));
 		}
 	}
@@ -422,6 +442,11 @@ public class WorldTests
 			Drag(p, "AimPad", 20, -7);
 			Assert.Equal(10.5f, Camera.main.transform.eulerAngles.x, 1);
 			Assert.Equal(120, Camera.main.transform.eulerAngles.y, 1);
+			// the second finger alone: its id is not its index among the touches
+			Drag(p, "LookPad", 90, 0, 1);
+			Drag(p, "AimPad", 20, -7, 1);
+			Assert.Equal(21, Camera.main.transform.eulerAngles.x, 1);
+			Assert.Equal(240, Camera.main.transform.eulerAngles.y, 1);
 		}
 	}
 
