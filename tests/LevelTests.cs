@@ -1,6 +1,5 @@
 // In-level HUD, shooting, items, menus, game over, level clear and its tally, revive, pickups, intel and weapons (jobs 10-18, 20-24).
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -172,12 +171,12 @@ public class LevelTests
 			Assert.True(p["levelClearMenu"].activeSelf);
 			p.Call("Canvas", "RestartButton");
 			p.Wait(0.05f);
-			Assert.Equal(2, Regex.Matches(p.Output, @"scene: Level18 \(18\)").Count);
+			Assert.Equal(2, p.Count("scene: Level18 (18)"));
 			p.Call("Canvas", "NextLevelButton");
 			p.Wait(0.05f);
 			p.Call("Canvas", "NextLevelButton");
 			p.Wait(0.05f);
-			Assert.Equal(2, Regex.Matches(p.Output, @"scene: Level19 \(19\)").Count);
+			Assert.Equal(2, p.Count("scene: Level19 (19)"));
 			p.Call("Canvas", "timeScale");
 			p.Call("Canvas", "QuitButton");
 			p.Wait(0.05f);

@@ -79,7 +79,7 @@ public class MainMenuTests
 				p.Call("Canvas", s.Item1);
 				Assert.Equal(s.Item1 + " " + s.Item2, s.Item1 + " " + Shown(p));
 			}
-			Assert.Equal(steps.Length, System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: ButtonClickSound").Count);
+			Assert.Equal(steps.Length, p.Count("sound: ButtonClickSound"));
 		}
 	}
 

@@ -2,6 +2,7 @@
 // start), the engine stand-in's frames, and what the stand-in printed.
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -32,6 +33,8 @@ public sealed class Play : IDisposable
 	}
 
 	public string Output { get { return output.ToString(); } }
+	/// <summary>How many times the stand-in printed that text.</summary>
+	public int Count(string text) { return Regex.Matches(Output, Regex.Escape(text)).Count; }
 	public GameObject this[string name] { get { return Engine.FindAny(name); } }
 	public T Get<T>(string name) { return Engine.FindAny(name).GetComponent<T>(); }
 	public string Text(string name) { return Get<Text>(name).text; }

@@ -180,7 +180,7 @@ public class WorldTests
 			Go(p, 40, -50);
 			Cleared(p);
 			// the note's click, then one prompt's a bomb and one for the way out
-			Assert.Equal(7, System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: ButtonClickSound").Count);
+			Assert.Equal(7, p.Count("sound: ButtonClickSound"));
 		}
 	}
 
@@ -255,7 +255,7 @@ public class WorldTests
 			p.Wait(64);
 			Assert.Equal("Kill all Enemies", Shown(p));
 			Assert.Equal(95, p["Convoy"].transform.position.z, 0);
-			Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: bombExplosion"));
+			Assert.Equal(1, p.Count("sound: bombExplosion"));
 			KillAll(p);
 			Assert.Equal("Retrieve WarHeads", Shown(p));
 			Note(p, "Retrieve WarHeads");
@@ -388,7 +388,7 @@ public class WorldTests
 			p.Wait(1);
 			Assert.Equal(270, p["DoorR"].transform.eulerAngles.y, 1);
 			Assert.Equal(0, p["DoorL"].transform.eulerAngles.y, 1);
-			Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "sound: normalDoorOpen"));
+			Assert.Equal(1, p.Count("sound: normalDoorOpen"));
 			var tunnel = p.Get<Animator>("TunnelDoor");
 			Go(p, 0, -80);
 			p.Wait(1);
