@@ -46,8 +46,8 @@ public class HospitalSceneObjectives : MonoBehaviour {
 		if (obj < objsDescription.Length) {
 			objDisplay.text = objsDescription [obj];
 		} else {
-			InGameCanvasMenuManager cm = (InGameCanvasMenuManager)FindObjectOfType (typeof(InGameCanvasMenuManager));
-			cm.levelClear = true;	
+			InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType (typeof(InGameCanvasMenuManager));
+			manager.levelClear = true;	
 		}
 	}
 }

@@ -76,8 +76,8 @@ public class Level10Objectives : MonoBehaviour
         }
         else
         {
-            InGameCanvasMenuManager temp = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-            temp.levelClear = true;
+            InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+            manager.levelClear = true;
         }
     }
 

@@ -74,8 +74,8 @@ public class Level12Objectives : MonoBehaviour
         }
         else
         {
-            InGameCanvasMenuManager temp = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-            temp.levelClear = true;
+            InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+            manager.levelClear = true;
         }
     }
 

@@ -55,8 +55,8 @@ public class Level13Objectives : MonoBehaviour
         }
         else
         {
-            InGameCanvasMenuManager temp = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-            temp.levelClear = true;
+            InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+            manager.levelClear = true;
         }
     }
 

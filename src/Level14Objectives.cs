@@ -82,8 +82,8 @@ public class Level14Objectives : MonoBehaviour
         }
         else
         {
-            InGameCanvasMenuManager temp = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-            temp.levelClear = true;
+            InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+            manager.levelClear = true;
         }
     }
 

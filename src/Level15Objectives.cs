@@ -69,8 +69,8 @@ public class Level15Objectives : MonoBehaviour
         }
         else
         {
-            InGameCanvasMenuManager temp = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-            temp.levelClear = true;
+            InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+            manager.levelClear = true;
         }
     }
 

@@ -62,8 +62,8 @@ public class Level4Objectives : MonoBehaviour {
 			objDisplay.text = objsDescription [obj];
 		else{
 			
-			InGameCanvasMenuManager xx = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-			xx.levelClear = true;
+			InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+			manager.levelClear = true;
 		}
 	}
 

@@ -86,8 +86,8 @@ public class Level8Objectives : MonoBehaviour {
 		if (obj < objsDescription.Length)
 			objDisplay.text = objsDescription [obj];
 		else{
-			InGameCanvasMenuManager xx = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
-			xx.levelClear = true;
+			InGameCanvasMenuManager manager = (InGameCanvasMenuManager)FindObjectOfType(typeof(InGameCanvasMenuManager));
+			manager.levelClear = true;
 		}
 	}
 
