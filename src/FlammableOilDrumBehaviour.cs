@@ -63,7 +63,7 @@ public class FlammableOilDrumBehaviour : MonoBehaviour {
 		foreach (SoldierBehaviour s in soldiersInRadius3) {
 			s.Health -= 25;
 		}
-		GameObject exp = (GameObject)Instantiate(ExplosionPrefab,transform.position,transform.rotation);
+		GameObject exp = Instantiate(ExplosionPrefab,transform.position,transform.rotation);
 		exp.GetComponent<AudioSource>().PlayOneShot(explosionSound);
 		Destroy(exp,5f);
 		Destroy (this.gameObject);

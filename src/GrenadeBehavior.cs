@@ -60,7 +60,7 @@ public class GrenadeBehavior : MonoBehaviour {
 		foreach (SoldierBehaviour s in soldiersInRadius3) {
 			s.Health -= 25;
 		}
-		GameObject exp = (GameObject)Instantiate(ExplosionPrefab,transform.position,transform.rotation);
+		GameObject exp = Instantiate(ExplosionPrefab,transform.position,transform.rotation);
 		exp.GetComponent<AudioSource>().PlayOneShot(explosionSound);
 		Destroy(exp,5f);
 		Destroy (this.gameObject);

@@ -155,7 +155,7 @@ public class InGameCanvasMenuManager : MonoBehaviour {
 		{
 			int xp = PlayerPrefs.GetInt("XPLevel");
 			TotalHeadShotXp = totalHeadShots*15;
-			float BulletUsageAccuracy = player.TotalShotsFired > 0 ? ((float)player.OnTargetShots/(float)player.TotalShotsFired) : 0f;
+			float BulletUsageAccuracy = player.TotalShotsFired > 0 ? (float)player.OnTargetShots/player.TotalShotsFired : 0f;
 			AccuracyPercentage = (int)(BulletUsageAccuracy*100);
 			TotalAccuracyXp = AccuracyPercentage;
 			totalXpAchieved = TotalKillXp + TotalHeadShotXp + TotalAccuracyXp;

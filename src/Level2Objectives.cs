@@ -23,7 +23,7 @@ public class Level2Objectives : MonoBehaviour
         {
             objText.gameObject.SetActive(false);
         }
-        (objectiveDoor.gameObject.GetComponent<Animator>()).enabled = false;
+        objectiveDoor.gameObject.GetComponent<Animator>().enabled = false;
         Disable();
     }
 
@@ -38,7 +38,7 @@ public class Level2Objectives : MonoBehaviour
                 obj = 1;
                 area.gameObject.SetActive(true);
                 changed = true;
-                (objectiveDoor.gameObject.GetComponent<Animator>()).enabled = true;
+                objectiveDoor.gameObject.GetComponent<Animator>().enabled = true;
             }
         }
         else if (!objective2)

@@ -52,7 +52,7 @@ public class TankFiringScript : MonoBehaviour {
                     {
                         tDir.Normalize();
 
-                        GameObject exp = (GameObject)Instantiate(Explosion, target.transform.position, target.transform.rotation);
+                        GameObject exp = Instantiate(Explosion, target.transform.position, target.transform.rotation);
 
                         exp.GetComponent<AudioSource>().PlayOneShot(firingSound);
 
@@ -70,8 +70,8 @@ public class TankFiringScript : MonoBehaviour {
                 else
                     tDir = transform.forward;
                 Fire = false;
-                flash = (GameObject) Instantiate(TankMuzzleFlash,FiringPosition.position,FiringPosition.rotation);
-				mortar = (GameObject)Instantiate (mortarPrefab, FiringPosition.position, FiringPosition.rotation);
+                flash = Instantiate(TankMuzzleFlash,FiringPosition.position,FiringPosition.rotation);
+				mortar = Instantiate (mortarPrefab, FiringPosition.position, FiringPosition.rotation);
 
 				Rigidbody mortarRigid = mortar.GetComponent<Rigidbody>();
 				mortarRigid.useGravity = true;

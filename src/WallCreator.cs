@@ -33,21 +33,21 @@ public class WallCreator : MonoBehaviour {
 			}
 			else if(CornerCounterClockWise != null){
 				angle = 0;
-				GameObject corner = (GameObject)Instantiate (CornerCounterClockWise, transform.position , transform.rotation);
+				GameObject corner = Instantiate (CornerCounterClockWise, transform.position , transform.rotation);
 				corner.transform.SetParent(transform);
 				nextPieceLocation = corner.transform.GetChild(0);
 			}
 		}
 		if (createWall) {
 			createWall=false;
-			GameObject piece = (GameObject)Instantiate (WallPiece, nextPieceLocation.position, nextPieceLocation.rotation);
+			GameObject piece = Instantiate (WallPiece, nextPieceLocation.position, nextPieceLocation.rotation);
 			piece.transform.SetParent(transform);
 			// The new piece's child 0 is where the next piece snaps on.
 			nextPieceLocation = piece.transform.GetChild(0);
 		}
 		if (createClockWiseCorner) {
 			createClockWiseCorner=false;
-			GameObject CWCorner = (GameObject)Instantiate (CornerClockWise, nextPieceLocation.position, nextPieceLocation.rotation);
+			GameObject CWCorner = Instantiate (CornerClockWise, nextPieceLocation.position, nextPieceLocation.rotation);
 			// Both corner kinds add 90, so angle counts corners rather than the net turn.
 			angle+=90;
 			CWCorner.transform.SetParent(transform);
@@ -55,7 +55,7 @@ public class WallCreator : MonoBehaviour {
 		}
 		if (createCounterClockWiseCorner) {
 			createCounterClockWiseCorner=false;
-			GameObject WCorner = (GameObject)Instantiate (CornerCounterClockWise, nextPieceLocation.position, nextPieceLocation.rotation);
+			GameObject WCorner = Instantiate (CornerCounterClockWise, nextPieceLocation.position, nextPieceLocation.rotation);
 			angle+=90;
 			WCorner.transform.SetParent(transform);
 			nextPieceLocation = WCorner.transform.GetChild(0);
