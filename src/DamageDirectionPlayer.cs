@@ -25,33 +25,27 @@ public class DamageDirectionPlayer : MonoBehaviour {
 			manager.DamageDirection.color = opacity;
 			Vector3 r = this.transform.InverseTransformDirection(directionDamage);
 			float v = 0;
-			int stt = 0;
 			if(r.x>0){
 				if(r.z>0){
 					v = Mathf.Atan2(Mathf.Abs(r.z), Mathf.Abs(r.x)) * 57.3f;
 					v = 90 + v;
-					stt = 1;
 				}
 				else if(r.z<=0){ 
 					v = Mathf.Atan2(Mathf.Abs(r.z), Mathf.Abs(r.x)) * 57.3f;
 					v = 90 - v;
-					stt = 2;
 				}
 			}
 			else if(r.x<=0){
 				if(r.z>0){ 
 					v = Mathf.Atan2(Mathf.Abs(r.z), Mathf.Abs(r.x)) * 57.3f;
 					v = 270 - v;
-					stt = 3;
 				}
 				else if(r.z<=0){ 
 					v = Mathf.Atan2(Mathf.Abs(r.z), Mathf.Abs(r.x)) * 57.3f;
 					v = 270 + v;
-					stt = 4;
 				}
 			}
-			Quaternion rotTarget = (Quaternion.Euler(new Vector3(0,0,v)));
-			manager.DamageDirection.transform.rotation = rotTarget;
+			manager.DamageDirection.transform.rotation = Quaternion.Euler(new Vector3(0,0,v));
 		}
 		else{
 			Color opacity = manager.DamageDirection.color;

@@ -55,13 +55,12 @@ public class EnemyDetectionScript : MonoBehaviour {
 				soldier.EnemyDetected = true;
 			}
 		}
-		if(hitBasedTrigger && GetComponent<SoldierBehaviour>().Health<100)
+		if(hitBasedTrigger && b.Health<100)
 		{
 			soldier.EnemyDetected = true;
 		}
 		if(distanceBasedTrigger&&Vector3.Distance(transform.position,Player.transform.position)<RangeOfDetection)
 		{
-			SoldierBehaviour b = GetComponent<SoldierBehaviour>();
 			if(b.FiringLineOfSight(Player))
 				soldier.EnemyDetected = true;
 		}

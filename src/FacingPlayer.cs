@@ -22,9 +22,7 @@ public class FacingPlayer : MonoBehaviour {
 			health.fillAmount = Mathf.Clamp(behavior.Health/100f,0,100);
 			Vector3 characterforward = player.transform.position-this.transform.position;
 			
-			float y = 0;
-			
-			this.transform.forward = new Vector3(characterforward.x,y,characterforward.z); 
+			this.transform.forward = new Vector3(characterforward.x,0,characterforward.z); 
 		}
 	}
 }

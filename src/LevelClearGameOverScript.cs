@@ -201,7 +201,6 @@ public class LevelClearGameOverScript : MonoBehaviour {
 					AdsCaller.showInterstitial = true;
 					GameObject.Find ("SoundManager").GetComponent<AdsCaller> ().destroybanner ();
 				} else {
-					int k = s.buildIndex;
 					gameOver = true;
 					AdsCaller.showInterstitial = true;
 					GameObject.Find ("SoundManager").GetComponent<AdsCaller> ().destroybanner ();
@@ -215,7 +214,6 @@ public class LevelClearGameOverScript : MonoBehaviour {
 
 				// Coins are ten times the summed XP. For example, 50 + 20 + 30 gives 1000.
 				totalCoins = (manager.TotalKillXp+manager.TotalHeadShotXp+manager.TotalAccuracyXp) * 10;	
-				Camera cam= Camera.main;
 				// XP is saved whether the level was won or lost; coins are saved only on a clear.
 				PlayerPrefs.SetInt ("XPLevel",  PlayerPrefs.GetInt("XPLevel")+ manager.totalXpAchieved);
 				if (!gameOver) {

@@ -48,16 +48,15 @@ public class TargetPlayerTank : MonoBehaviour {
 
             if (dist < 180f && (!onceFire) && t.LineOfSight(transform))
             {
-                TankFiringScript script = gameObject.GetComponent<TankFiringScript>();
-                script.target = target.gameObject;
-                script.Fire = true;
+                t.target = target.gameObject;
+                t.Fire = true;
                 SoldierBehaviour bh = target.gameObject.GetComponent<SoldierBehaviour>();
                 // Firing stops for good once the player's health reaches zero.
                 if (bh.Health <=0)
                 {
                     pdead = true;
                     onceFire = true;
-                    script.Fire = false;
+                    t.Fire = false;
                 }
             }
 

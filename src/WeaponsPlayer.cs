@@ -114,7 +114,7 @@ public class WeaponsPlayer : MonoBehaviour {
     {
         if (gameObject.tag == "Player")
         {
-            source.PlayOneShot(soundManager.ClipRemoving); ;
+            source.PlayOneShot(soundManager.ClipRemoving);
         }
     }
 

@@ -10,9 +10,7 @@ public class targetPositionToggling : MonoBehaviour {
 
         // Every direct child becomes a standing point in hierarchy order; deeper children are
         // ignored.
-        int length = transform.childCount;
-
-        targets = new Transform[length];
+        targets = new Transform[transform.childCount];
 
         for (int i = 0; i < targets.Length; i++)
         {
