@@ -13,21 +13,21 @@ public class EnemyDetectionScript : MonoBehaviour {
 	public SoldierBehaviour [] SoldiersForDeathBasedTrigger;
 	public GameObject Player;
 	private bool once;
-	private WeaponsPlayer w;
-	private SoldierBehaviour b;
+	private WeaponsPlayer weapons;
+	private SoldierBehaviour behavior;
 	// Use this for initialization
 	void Start () {
 		once = false;
 		soldier = gameObject.GetComponent<AISoldierTargetAquiring>();
 		Player = GameObject.FindWithTag("Player");
-		b = GetComponent<SoldierBehaviour> ();
-		w = GetComponent<WeaponsPlayer> ();
+		behavior = GetComponent<SoldierBehaviour> ();
+		weapons = GetComponent<WeaponsPlayer> ();
 	}
 
 	// Update is called once per frame
 	void Update () {
-		if (EnemyDetected&&b.FiringLineOfSight (Player)&&!once) {
-			w.HeyThere ();
+		if (EnemyDetected&&behavior.FiringLineOfSight (Player)&&!once) {
+			weapons.HeyThere ();
 			once = true;
 		}
 		if(AreaForReachedBasedTrigger)
@@ -55,13 +55,13 @@ public class EnemyDetectionScript : MonoBehaviour {
 				soldier.EnemyDetected = true;
 			}
 		}
-		if(hitBasedTrigger && b.Health<100)
+		if(hitBasedTrigger && behavior.Health<100)
 		{
 			soldier.EnemyDetected = true;
 		}
 		if(distanceBasedTrigger&&Vector3.Distance(transform.position,Player.transform.position)<RangeOfDetection)
 		{
-			if(b.FiringLineOfSight(Player))
+			if(behavior.FiringLineOfSight(Player))
 				soldier.EnemyDetected = true;
 		}
 	}

@@ -28,8 +28,8 @@ public class TankFiringScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		SoundManager source = FindObjectOfType (typeof(SoundManager)) as SoundManager;
-		firingSound = source.tankFiring;
+		SoundManager sm = FindObjectOfType (typeof(SoundManager)) as SoundManager;
+		firingSound = sm.tankFiring;
 		time = Time.time;
 		pos = transform.localPosition;
 	}

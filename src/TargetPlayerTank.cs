@@ -13,19 +13,19 @@ public class TargetPlayerTank : MonoBehaviour {
     public bool onceFire;
     public Vector3 forwardDir;
 
-    Quaternion local;
+    Quaternion startRotation;
 
     public bool once, dead, pdead;
-    TankFiringScript t;
+    TankFiringScript firingScript;
 
 
     void Start()
     {
-        t = gameObject.GetComponent<TankFiringScript>();
+        firingScript = gameObject.GetComponent<TankFiringScript>();
         target = GameObject.FindWithTag("Player").transform;
         tank = transform.parent;
         forwardDir = transform.forward;
-        local = transform.localRotation;
+        startRotation = transform.localRotation;
         dead = false;
     }
 
@@ -44,19 +44,19 @@ public class TargetPlayerTank : MonoBehaviour {
                 transform.LookAt(lookPos);
             }
             else
-                transform.localRotation = Quaternion.Slerp(transform.localRotation, local, Time.deltaTime * 10.0f);
+                transform.localRotation = Quaternion.Slerp(transform.localRotation, startRotation, Time.deltaTime * 10.0f);
 
-            if (dist < 180f && (!onceFire) && t.LineOfSight(transform))
+            if (dist < 180f && (!onceFire) && firingScript.LineOfSight(transform))
             {
-                t.target = target.gameObject;
-                t.Fire = true;
+                firingScript.target = target.gameObject;
+                firingScript.Fire = true;
                 SoldierBehaviour bh = target.gameObject.GetComponent<SoldierBehaviour>();
                 // Firing stops for good once the player's health reaches zero.
                 if (bh.Health <=0)
                 {
                     pdead = true;
                     onceFire = true;
-                    t.Fire = false;
+                    firingScript.Fire = false;
                 }
             }
 
