@@ -68,7 +68,7 @@ public class SoldierBehaviour : MonoBehaviour {
 			// spawned clear of the player's collider, on a ballistic path that lands on Target
 			Vector3 start = transform.position + transform.forward * 1.5f + Vector3.up * 1.5f;
 			GameObject grenade = Instantiate(grenadePrefab, start, transform.rotation);
-			grenade.GetComponent<Rigidbody>().velocity = (manager.Target - start) / grenadeFlightTime + Vector3.up * (0.5f * 9.81f * grenadeFlightTime);
+			grenade.GetComponent<Rigidbody>().velocity = (manager.Target - start) / grenadeFlightTime - Physics.gravity * (0.5f * grenadeFlightTime);
 			Invoke("EndThrow", 0.5f);
 		}
 		if (toggleCrouch) {
