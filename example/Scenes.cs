@@ -471,23 +471,15 @@ public static class Scenes
 		Set(objective, "objDisplay", display);
 		Set(objective, "anim", panelAnim);
 		Set(objective, "objText", objText);
+		Set(objective, "area", area);
 		switch (n)
 		{
-			case 1: { var o = (Level1Objectives)objective; o.area = area; o.doors = doors; break; }
-			case 2: { var o = (Level2Objectives)objective; o.area = area; o.objectiveDoor = Obj("ObjectiveDoor", null, V(80, 1, -80)); o.objectiveDoor.AddComponent<Animator>(); break; }
-			case 3: ((Level3Objectives)objective).area = area; break;
-			case 4: ((Level4Objectives)objective).area = area; break;
-			case 5: ((Level5Objectives)objective).area = area; break;
+			case 1: ((Level1Objectives)objective).doors = doors; break;
+			case 2: { var o = (Level2Objectives)objective; o.objectiveDoor = Obj("ObjectiveDoor", null, V(80, 1, -80)); o.objectiveDoor.AddComponent<Animator>(); break; }
 			case 6: { var o = (Level6Objectives)objective; o.b1 = bombs[0]; o.b2 = bombs[1]; o.theBombs = bombObjects; break; }
-			case 7: ((Level7Objectives)objective).area = area; break;
-			case 8: ((Level8Objectives)objective).area = area; break;
-			case 9: ((Level9Objectives)objective).area = area; break;
-			case 10: { var o = (Level10Objectives)objective; o.area = area; o.doors = doors; break; }
+			case 10: ((Level10Objectives)objective).doors = doors; break;
 			case 11: ((Level11Objectives)objective).General = Enemy("General", V(0, 1, 250), icon, false).gameObject; break;
-			case 12: ((Level12Objectives)objective).area = area; break;
-			case 13: ((Level13Objectives)objective).area = area; break;
 			case 14: { var o = (Level14Objectives)objective; o.b1 = bombs[0]; o.b2 = bombs[1]; o.b3 = bombs[2]; break; }
-			case 15: ((Level15Objectives)objective).area = area; break;
 			case 16:
 			{
 				var o = (Level16Objectives)objective;
@@ -496,13 +488,11 @@ public static class Scenes
 				o.area3 = Area("Area3", V(100, 1, -50), false);
 				break;
 			}
-			case 17: break;
 			case 18:
 			{
 				var o = (Level18Objectives)objective;
 				o.b1 = bombs[0]; o.b2 = bombs[1]; o.b3 = bombs[2]; o.b4 = bombs[3]; o.b5 = bombs[4];
 				o.theBombs = bombObjects;
-				o.area = area;
 				o.timer = timer;
 				break;
 			}
@@ -514,7 +504,6 @@ public static class Scenes
 				o.GateScript = gateL;
 				break;
 			}
-			case 20: ((HospitalSceneObjectives)objective).area = area; break;
 		}
 	}
 
