@@ -15,8 +15,6 @@ static class Program
 	static void Main(string[] args)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Application.companyName = "ExampleStudio";
-		Application.bundleIdentifier = "com.example.shooter";
 		Scenes.Register();
 		Engine.Load(args.Length > 0 ? int.Parse(args[0]) : 0);
 		Engine.Frame();

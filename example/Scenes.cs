@@ -11,8 +11,11 @@ public static class Scenes
 {
 	static SoundManager sound;
 
+	// The build: its player settings and its scenes.
 	public static void Register()
 	{
+		Application.companyName = "ExampleStudio";
+		Application.bundleIdentifier = "com.example.shooter";
 		Engine.RegisterScene(0, "MainMenu", MainMenu);
 		for (int i = 1; i <= 19; i++) { int n = i; Engine.RegisterScene(n, "Level" + n, () => Level(n)); }
 		Engine.RegisterScene(20, "Hospital", () => Level(20));

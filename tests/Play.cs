@@ -23,8 +23,6 @@ public sealed class Play : IDisposable
 		foreach (var p in saved) PlayerPrefs.SetInt(p.key, p.value);
 		AdsCaller.showInterstitial = AdsCaller.watch = AdsCaller.watched = AdsCaller.availibleVideo = false;
 		InGameCanvasMenuManager.gameOver = InGameCanvasMenuManager.action = false;
-		Application.companyName = "ExampleStudio";
-		Application.bundleIdentifier = "com.example.shooter";
 		Scenes.Register();
 		Console.SetOut(output);
 		Console.SetError(TextWriter.Null);
