@@ -135,7 +135,7 @@ namespace UnityEngine
 				var pending = components.OfType<MonoBehaviour>().Where(b => !b.destroyed && !b.go.prefab && b.isActiveAndEnabled && (!b.live || !b.started)).ToArray();
 				if (pending.Length == 0) return;
 				foreach (var b in pending)
-					if (!b.live && !b.destroyed && b.isActiveAndEnabled) { b.live = true; Send(b, "OnEnable", null); }
+					if (!b.live && !b.destroyed && b.isActiveAndEnabled) Enable(b);
 				foreach (var b in pending)
 					if (!b.started && !b.destroyed && b.isActiveAndEnabled)
 					{
@@ -222,13 +222,19 @@ namespace UnityEngine
 		internal static void Enabled(GameObject go)
 		{
 			foreach (var b in go.GetComponentsInChildren<MonoBehaviour>(true))
-				if (b.started && !b.live && b.isActiveAndEnabled) { b.live = true; Send(b, "OnEnable", null); }
+				if (b.started && !b.live && b.isActiveAndEnabled) Enable(b);
 		}
 
 		internal static void Disabled(GameObject go)
 		{
 			foreach (var b in go.GetComponentsInChildren<MonoBehaviour>(true))
 				if (b.live && !b.go.activeInHierarchy) Disable(b);
+		}
+
+		static void Enable(MonoBehaviour b)
+		{
+			b.live = true;
+			Send(b, "OnEnable", null);
 		}
 
 		static void Disable(MonoBehaviour b)
@@ -240,7 +246,7 @@ namespace UnityEngine
 
 		internal static void EnabledChanged(MonoBehaviour b)
 		{
-			if (b.enabled && b.started && !b.live && b.isActiveAndEnabled) { b.live = true; Send(b, "OnEnable", null); }
+			if (b.started && !b.live && b.isActiveAndEnabled) Enable(b);
 			else if (!b.enabled && b.live) { b.live = false; Send(b, "OnDisable", null); }
 		}
 
